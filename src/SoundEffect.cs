@@ -13,7 +13,7 @@ public class SoundEffect : MonoBehaviour
     {
     }
 
-    public static void PlaySound(string name,float tvolume,float tpitch)
+    public static void PlaySound(string name,float tvolume = 1,float tpitch = 1)
     {
 		if(GameData.isSoundOn){
 	        GameObject ms = Resources.Load("SoundEffect/" + name) as GameObject;

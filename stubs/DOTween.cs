@@ -1,0 +1,2 @@
+// Stand-in for DOTween: the scripts name its namespace and call nothing in it.
+namespace DG.Tweening { }
