@@ -208,6 +208,8 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
         public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
         public Vector3 position
         {
