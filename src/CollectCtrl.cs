@@ -49,6 +49,7 @@ public class CollectCtrl : MonoBehaviour {
 		rightButton.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate (OnRight);
 		leftButton.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate (OnLeft);
 		backButton.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate (OnBack);
+		handBookButton.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate (OnHandBook);
 
 		if (GameData.isMusicOn) {
 			bgm.Play ();
@@ -111,9 +112,11 @@ public class CollectCtrl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			DoadingCaver.LoadLevel(GameData.before);
+			DoadingCaver.LoadLevel(beforelevel);
 		}
 
+		if (canTouch)
+			TouchDeal ();
 		// After release, isMoving stays true until delayTime (0.2 s or 0.5 s) runs out.
 		if (canTouch&&!isTouch) {
 			delayTime-=Time.deltaTime;

@@ -22,7 +22,7 @@ public class DollLine : MonoBehaviour {
 			time -= Time.deltaTime;
 			if (time < 0)
 			{
-				if (GameData.coinCount + coin > 20)
+				if (GameData.coinCount + coin > CoinCountCtrl.maxCoin)
 				{
 					islock = true;
 					GameObject clip1 = (GameObject)Instantiate (Resources.Load("Thing/UpMaxCoinWindowInHandBookWithLine"), new Vector3 (0, 1f, -9.640555f), Quaternion.Euler(new Vector3 (0, 0, 0)));

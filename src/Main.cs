@@ -220,13 +220,13 @@ public class Main : MonoBehaviour {
 
     /// <summary>
     /// Picks random points until a free one turns up; the int overload of Random.Range excludes its
-    /// max, so only points 1 to 52 are drawn.
+    /// max, so a max of 54 draws points 1 to 53.
     /// </summary>
     GameObject ReturnPoint() {
         while (true) {
             Debug.Log("returnPoint");
             int q = 0;
-            q = UnityEngine.Random.Range(1, 53);
+            q = UnityEngine.Random.Range(1, 54);
             if (GameObject.Find("" + q).transform.localScale.x != 0) {
                 GameObject.Find("" + q).transform.localScale = new Vector3(0, 0, 0);
                 return GameObject.Find("" + q);
@@ -265,7 +265,7 @@ public class Main : MonoBehaviour {
                     // replaces it.
                     if (node.GetAttribute("id") == "5" && node.GetAttribute("count") == "0")
                     {
-                        point = SpecialPoint[UnityEngine.Random.Range(0, SpecialPoint.Length - 1)];
+                        point = SpecialPoint[UnityEngine.Random.Range(0, SpecialPoint.Length)];
                     }
                     a.transform.localPosition = point.transform.localPosition;
 
@@ -544,7 +544,7 @@ public class Main : MonoBehaviour {
                 if(getNode.GetAttribute("isdynamic")=="true"){
                     nowDynamicDolls--;
                 }
-                ReturnDoll();
+                while (clipDollData.Count < 12) ReturnDoll();
                 SaveClipData();
                 GameData.SaveData();
                 GameData.DedectSpecialDoll(Application.loadedLevelName);
