@@ -347,7 +347,10 @@ public static class Game
             case "loading": case "dian": case "point": return Obj(name).With<tk2dSprite>();
             case "levelpage": return Fill(Add<LevelPage>(name), "parent", 0).gameObject;
             case "handbookpage":
-                return Fill(Add<HandBookPage>(name), "dolls", 9, "buttons", 9, "stars", 5, "dollLines", 12, "list", 5, "texts", 9).gameObject;
+                HandBookPage book = Fill(Add<HandBookPage>(name), "dolls", 9, "buttons", 9, "stars", 5, "dollLines", 12, "list", 5, "texts", 9);
+                foreach (GameObject big in book.stars.Concat(new[] { book.bigText.gameObject, book.coinText.gameObject, book.coin, book.sellButton.gameObject, book.blackBg }))
+                    big.transform.localScale = Vector3.zero;
+                return book.gameObject;
             case "CollectPage":
                 CollctPage page = Fill(Add<CollctPage>(name), "sellButton", 8, "model", 8, "priceText", 8, "countText", 8, "points", 2);
                 foreach (GameObject b in page.sellButton.Append(page.specialSellButton)) b.AddComponent<tk2dButton>();
