@@ -294,8 +294,8 @@ public static class Game
         Fill(Add<Doll24>("doll24", main.gameObject, 10, 2, -10));
         foreach (GameObject glass in Fill(Add<GoldBoxCtrl>("goldBox", main.gameObject), "glasss", 2).glasss) glass.AddComponent<Renderer>();
         Fill(Add<TuBeLightCtrl>("tubeLight", main.gameObject));
-        Fill(Add<ParticleEffects>("sparkle", main.gameObject, 0, 19, 0));
-        Fill(Add<ShowCube>("showCube", main.gameObject), "buttons", 2);
+        Fill(Add<ParticleEffects>("sparkle", main.gameObject, 0, 2, 0));
+        foreach (GameObject b in Fill(Add<ShowCube>("showCube", main.gameObject), "buttons", 2).buttons) b.AddComponent<Collider>();
         Obj("shaderTest").With<Rigidbody>().With<Renderer>().AddComponent<shaderTest>();
         Add<tk2dDemoButtonController>("demoButton");
         Add<tk2dDemoReloadController>("demoReload");

@@ -637,6 +637,7 @@ namespace UnityEngine
             GameObject copy = CopyTree(source, map);
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+            copy.name += "(Clone)";
             place?.Invoke(copy.transform);
             Awaken(copy);
             return map[original];
