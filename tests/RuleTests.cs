@@ -165,8 +165,7 @@ public class CabinetRules : GameTest
     public void AnAwardRefillsTheCabinetToTwelveWhenARollAddsNothing()
     {
         OnlyUnlocked("1", "9");
-        Doll("Level1", "9").SetAttribute("chance", "0.9");
-        Doll("Level1", "1").SetAttribute("chance", "0.1");
+        for (int id = 1; id < 10; id++) Doll("Level1", "" + id).SetAttribute("chance", id == 9 ? "0.9" : id == 1 ? "0.1" : "0");
         Enter("Level1");
         Grab("doll11");
         Assert.Equal(12, Get<Main>().clipDollData.Count);
