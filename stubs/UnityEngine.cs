@@ -665,7 +665,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Any | BindingFlags.DeclaredOnly))
-                    if (f.IsPublic && !f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType))
+                    if (f.IsPublic && !f.IsInitOnly && Serializable(f.FieldType))
                         f.SetValue(to, Map(f.GetValue(from), map));
         }
 
