@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeOutBounce, easeOutElastic, easeInBack, easeOutBack }
+    public enum EaseType { easeOutBounce, easeOutElastic, easeInBack, easeOutBack }
 
     string kind, tweenName;
     Hashtable args;
