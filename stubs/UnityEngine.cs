@@ -565,14 +565,13 @@ namespace UnityEngine
                 destroyQueue.Remove(d);
                 DestroyNow(d.obj);
             }
-            PlayerPrefs.Flush();
             if (pendingLevel != null)
             {
                 string level = pendingLevel;
                 pendingLevel = null;
                 LoadScene(level);
-                PlayerPrefs.Flush();
             }
+            PlayerPrefs.Flush();
         }
 
         internal static void Awaken(GameObject g)
