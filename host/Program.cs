@@ -345,10 +345,14 @@ public static class Game
         switch (name)
         {
             case "loading": case "dian": case "point": return Obj(name).With<tk2dSprite>();
-            case "levelpage": return Fill(Add<LevelPage>(name), "parent", 0).gameObject;
+            case "levelpage":
+                LevelPage level = Fill(Add<LevelPage>(name), "parent", 0);
+                level.number.transform.parent = level.lockobj.transform;
+                level.unolcksucceed.transform.localScale = Vector3.zero;
+                return level.gameObject;
             case "handbookpage":
                 HandBookPage book = Fill(Add<HandBookPage>(name), "dolls", 9, "buttons", 9, "stars", 5, "dollLines", 12, "list", 5, "texts", 9);
-                foreach (GameObject big in book.stars.Concat(new[] { book.bigText.gameObject, book.coinText.gameObject, book.coin, book.sellButton.gameObject, book.blackBg }))
+                foreach (GameObject big in book.stars.Concat(new[] { book.bigText.gameObject, book.coinText.gameObject, book.coin, book.sellButton.gameObject, book.blackBg, book.lockview.unolcksucceed.gameObject }))
                     big.transform.localScale = Vector3.zero;
                 return book.gameObject;
             case "CollectPage":

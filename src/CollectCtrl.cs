@@ -15,7 +15,7 @@ public class CollectCtrl : MonoBehaviour {
 	public tk2dButton backButton;
 	public tk2dButton handBookButton;
 	public static bool canTouch=true;
-	public static string beforelevel;
+	public static string beforelevel="StartScene";
 	public GameObject point;
 	public ArrayList pages=new ArrayList();
 	public ArrayList points=new ArrayList();
@@ -78,6 +78,8 @@ public class CollectCtrl : MonoBehaviour {
 
 	void OnHandBook(tk2dButton evt)
 	{
+		HandBookCtrl.nowLevel = current;
+		GameData.before = Application.loadedLevelName;
 		DoadingCaver.LoadLevel("HandBook");
 	}
 

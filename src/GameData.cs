@@ -20,6 +20,7 @@ public class GameData : MonoBehaviour
 		CoinCountCtrl.maxtime = PlayerPrefs.GetInt("MaxTime",180);
 		maxAngle = PlayerPrefs.GetFloat("MaxAngle",50);
 		cliplevel = PlayerPrefs.GetInt("ClipLevel",1);
+		LoadCoin();
 		string filepath="jar:file://" + Application.dataPath + "!/assets/userData.xml";
 		yield return StartCoroutine(loadJson(filepath));     
 		if (System.IO.File.Exists(Application.persistentDataPath + "/userData.xml"))
@@ -40,8 +41,6 @@ public class GameData : MonoBehaviour
 			Debug.Log("LoadData");
 			mainXml.LoadXml(data);
 		}
-
-		LoadCoin();
 	}
 
     public static void LoadSetting()

@@ -213,6 +213,7 @@ public class Main : MonoBehaviour {
             data.obj.name = data.name;
             data.levelname = PlayerPrefs.GetString(Application.loadedLevelName + "levelnamechild" + i);
             clipDollData.Add(data);
+            if (GameData.returnDollByname(data.levelname, data.name).GetAttribute("isdynamic") == "true") nowDynamicDolls++;
             // Marks the loaded point as taken, as ReturnPoint would.
             GameObject.Find("" + data.dropPoint).transform.localScale = new Vector3(0, 0, 0);
         }

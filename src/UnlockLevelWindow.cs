@@ -46,10 +46,18 @@ public class UnlockLevelWindow : MonoBehaviour {
             obj.GetComponent<HandBookPage>().Unlock();
             Destroy(this.gameObject);
         }
+        if (Application.loadedLevelName == "HandBook")
+        {
+            Camera.main.gameObject.GetComponent<HandBookCtrl>().islock = false;
+        }
     }
     void OnNo(tk2dButton evt)
     {
         Destroy(this.gameObject);
+        if (Application.loadedLevelName == "HandBook")
+        {
+            Camera.main.gameObject.GetComponent<HandBookCtrl>().islock = false;
+        }
     }
 
     void Update()

@@ -23,6 +23,7 @@ public class ZallalinItemShowCtrl : MonoBehaviour {
 
 		// With NoRate set, show stays false, so ShowUpdate never enlarges it.
 		if (PlayerPrefs.GetInt ("NoRate", 0) == 1) {
+			transform.localScale = Vector3.zero;
 			return;
 
 		}

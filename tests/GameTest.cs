@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
     {
         UnityEngine.Random.InitState(5);
         Debug.logger = log.Add;
+        HandBookCtrl.nowLevel = ScenceSelectCtrl.nowLevel = CollectCtrl.nowLevel = 0; // the first pages, as in a new session
         Game.Start("StartScene", save);
         Do("wait 0.1");
     }

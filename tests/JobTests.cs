@@ -273,18 +273,18 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_TheRatePromptShowsAtItsCountAndStopsOnceRated()
+    public void Job18_TheRatePromptShowsAtItsCountAndStopsAfterNo()
     {
         Enter("StartScene");
         Assert.Equal(Vector3.zero, Obj("RatePrompt").transform.localScale);
         Enter("StartScene");
         Assert.NotEqual(Vector3.zero, Obj("RatePrompt").transform.localScale);
-        Do("call RatePrompt OnRate");
+        Do("call RatePrompt OnNo");
         Assert.Equal(Vector3.zero, Obj("RatePrompt").transform.localScale);
-        Assert.Contains(log, l => l.StartsWith("OpenURL market://"));
         Assert.Equal(1, PlayerPrefs.GetInt("NoRate"));
         Enter("StartScene");
         Assert.False(ZallalinItemShowCtrl.single.show);
+        Assert.Equal(Vector3.zero, Obj("RatePrompt").transform.localScale);
     }
 
     [Fact]

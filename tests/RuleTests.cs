@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +43,16 @@ public class CoinCounterRules : GameTest
         Stamp(DateTime.Now, 580);
         Enter("StartScene");
         Assert.Equal(20, Coins);
+    }
+
+    [Fact]
+    public void ANewRunCatchesUpOnTheSavedCoinsNotTheDefault()
+    {
+        Coins = 5;
+        GameData.coinCount = 10;
+        Stamp(DateTime.Now, 580);
+        Enter("StartScene");
+        Assert.Equal(8, Coins);
     }
 }
 
@@ -170,6 +182,17 @@ public class CabinetRules : GameTest
         Grab("doll11");
         Assert.Equal(12, Get<Main>().clipDollData.Count);
         Assert.Equal(12, Points().Distinct().Count());
+    }
+
+    [Fact]
+    public void ARestoredCabinetCountsItsMovingPrize()
+    {
+        OnlyUnlocked("1", "9");
+        for (int id = 1; id < 10; id++) Doll("Level1", "" + id).SetAttribute("chance", id == 9 ? "0.9" : id == 1 ? "0.1" : "0");
+        Enter("Level1");
+        Enter("Level1");
+        Grab("doll11");
+        Assert.Single(Layout(), p => p.StartsWith("doll19@"));
     }
 
     [Fact]
@@ -360,10 +383,18 @@ public class UnlockRules : GameTest
     public void TheHandbookUnlocksALevelForItsCoins()
     {
         Doll("Level1", "5").SetAttribute("count", "1");
-        HandBookCtrl.nowLevel = 0;
         Do("press b_start", "wait 0.2", "press handbookbutton", "wait 0.5", "press unlockButton@1");
         Assert.Equal("true", GameData.returnLevel("Level2").GetAttribute("isunlock"));
         Assert.Equal(10, Coins);
+    }
+
+    [Fact]
+    public void TheHandbooksUnlockWindowLetsEscapeWorkAgain()
+    {
+        Do("press b_start", "wait 0.2", "press handbookbutton", "wait 0.5", "press unlockButton@1", "press no");
+        Assert.False(Camera.main.GetComponent<HandBookCtrl>().islock);
+        Do("press unlockButton@1", "press yes", "key Escape", "wait 0.1");
+        Assert.Equal("collectSence", Scene);
     }
 }
 
@@ -421,10 +452,13 @@ public class AlbumRules : GameTest
     }
 
     [Fact]
-    public void TheHandbookButtonOpensTheHandbook()
+    public void TheHandbookButtonOpensTheHandbookOnTheAlbumsPageAndComesBack()
     {
-        Do("press handBookButton", "wait 0.1");
+        Do("press rightButton", "wait 1.1", "press handBookButton", "wait 0.1");
         Assert.Equal("HandBook", Scene);
+        Assert.Equal(1, HandBookCtrl.nowLevel);
+        Do("wait 0.5", "press backButton", "wait 0.1");
+        Assert.Equal("collectSence", Scene);
     }
 
     [Fact]
@@ -440,5 +474,36 @@ public class AlbumRules : GameTest
     {
         Do("key Escape", "wait 0.1");
         Assert.Equal("StartScene", Scene);
+    }
+
+    [Fact]
+    public void TheAlbumReachedFromTheHandbookGoesBackToTheStartMenu()
+    {
+        // A fresh session: the host loaded anew, so every static holds its initial value.
+        Type game = new AssemblyLoadContext("fresh session", true).LoadFromAssemblyPath(typeof(Game).Assembly.Location).GetType("Game");
+        game.GetMethod("Start").Invoke(null, new object[] { "StartScene", Path.Combine(save, "fresh") });
+        string shown = "";
+        foreach (string line in new[] { "wait 0.1", "press b_start", "wait 0.2", "press handbookbutton", "wait 0.5", "key Escape", "wait 0.3", "press backButton", "wait 0.1", "show" })
+            shown = (string)game.GetMethod("Do").Invoke(null, new object[] { line });
+        Assert.StartsWith("StartScene\n", shown);
+    }
+}
+
+public class RatePromptRules : GameTest
+{
+    [Fact]
+    public void LaterHidesItForTheVisitAndRatingEndsIt()
+    {
+        PlayerPrefs.SetInt("AdTimse", 2);
+        Enter("StartScene");
+        Do("call RatePrompt OnLate");
+        Assert.Equal(0, PlayerPrefs.GetInt("NoRate"));
+        PlayerPrefs.SetInt("AdTimse", 5);
+        Enter("StartScene");
+        Assert.NotEqual(Vector3.zero, Obj("RatePrompt").transform.localScale);
+        Do("call RatePrompt OnRate");
+        Assert.Contains(log, l => l.StartsWith("OpenURL market://"));
+        Enter("StartScene");
+        Assert.Equal(Vector3.zero, Obj("RatePrompt").transform.localScale);
     }
 }
