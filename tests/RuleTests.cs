@@ -110,6 +110,13 @@ public class CabinetRules : GameTest
         for (int id = 1; id < 10; id++) Doll("Level1", "" + id).SetAttribute("isunlock", ids.Contains("" + id) ? "true" : "false");
     }
 
+    /// <summary>Only doll11 and the moving doll19 can be rolled, doll19 nine times in ten.</summary>
+    static void MostlyTheMovingPrize()
+    {
+        OnlyUnlocked("1", "9");
+        for (int id = 1; id < 10; id++) Doll("Level1", "" + id).SetAttribute("chance", id == 9 ? "0.9" : id == 1 ? "0.1" : "0");
+    }
+
     static string[] Points()
     {
         return Layout().Select(p => p.Split('@')[1]).ToArray();
@@ -176,8 +183,7 @@ public class CabinetRules : GameTest
     [Fact]
     public void AnAwardRefillsTheCabinetToTwelveWhenARollAddsNothing()
     {
-        OnlyUnlocked("1", "9");
-        for (int id = 1; id < 10; id++) Doll("Level1", "" + id).SetAttribute("chance", id == 9 ? "0.9" : id == 1 ? "0.1" : "0");
+        MostlyTheMovingPrize();
         Enter("Level1");
         Grab("doll11");
         Assert.Equal(12, Get<Main>().clipDollData.Count);
@@ -187,8 +193,7 @@ public class CabinetRules : GameTest
     [Fact]
     public void ARestoredCabinetCountsItsMovingPrize()
     {
-        OnlyUnlocked("1", "9");
-        for (int id = 1; id < 10; id++) Doll("Level1", "" + id).SetAttribute("chance", id == 9 ? "0.9" : id == 1 ? "0.1" : "0");
+        MostlyTheMovingPrize();
         Enter("Level1");
         Enter("Level1");
         Grab("doll11");
