@@ -168,22 +168,22 @@ public class CoinCountCtrl : MonoBehaviour {
 			// = 90 of 180 gives width 60.
 			if (maxtime == 180) {
 				point = new Vector2 ((float)(t / 180) * 120, 23);
-				if (point.x > 180)
-					point = new Vector2 (180, 23);
+				if (point.x > 120)
+					point = new Vector2 (120, 23);
 				timebar.dimensions = point;
 			}
 
 			if (maxtime == 135) {
 				point = new Vector2 ((float)(t / 135) * 82, 23);
-				if (point.x > 135)
-					point = new Vector2 (135, 23);
+				if (point.x > 82)
+					point = new Vector2 (82, 23);
 				timebar.dimensions = point;
 			}
 
 			if (maxtime == 90) {
 				point = new Vector2 ((float)(t / 90) * 38, 23);
-				if (point.x > 90)
-					point = new Vector2 (90, 23);
+				if (point.x > 38)
+					point = new Vector2 (38, 23);
 				timebar.dimensions = point;
 			}
 		}

@@ -189,7 +189,7 @@ public class CollctPage : MonoBehaviour {
 			Vector3 po = obj.transform.position;
 			Vector3 scale = obj.transform.localScale;
 			Debug.Log (obj.name);
-			Debug.Log (model[i].name);
+			Debug.Log (mDolls.GetAttribute ("id") != "5" ? model[i].name : specialModel.name);
 			GameObject gobj = (GameObject)GameObject.Instantiate (obj);
 			gobj.GetComponent<Renderer> ().material.color = new Color(1, 1, 1, 1);
 		    

@@ -68,7 +68,7 @@ public class DirCtrl : MonoBehaviour {
 				if (touchPoint.y - this.transform.position.y < -0.0781976f)ShowCtrl(2);
 			}
 		
-			if (xdis < 0.0781976 && ydis < 0.078976f)ShowCtrl(5);
+			if (xdis < 0.0781976 && ydis < 0.0781976f)ShowCtrl(5);
 		}
 	}
 

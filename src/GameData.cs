@@ -139,6 +139,7 @@ public class GameData : MonoBehaviour
 		yield return www;
 		byte[] datas = www.bytes;
 		Debug.Log (filepath);
-		File.WriteAllBytes(Application.persistentDataPath + "/userData.xml",datas);
+		if (string.IsNullOrEmpty (www.error))
+			File.WriteAllBytes(Application.persistentDataPath + "/userData.xml",datas);
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Xml;
 
 public partial class HandBookPage : MonoBehaviour {
-    public Shader shader1 = Shader.Find ("Unlit/Texture");
+    public Shader shader1;
     public GameObject[] dolls;
     public tk2dButton[] buttons;
     public GameObject[] stars;
@@ -32,6 +32,7 @@ public partial class HandBookPage : MonoBehaviour {
 
 
     void Start () {
+        shader1 = Shader.Find ("Unlit/Texture");
         sellButton.ButtonPressedEvent+=OnSell;
     }
 

@@ -537,6 +537,8 @@ public class Main : MonoBehaviour {
                     isNew = true;
                 }
                 dropDetect.dolls.Remove(name);
+                // The prize has left the cabinet, so its drop point is free again.
+                GameObject.Find("" + name.dropPoint).transform.localScale = new Vector3(1, 1, 1);
 
                 showDoll.ShowDoll(name.name, isNew, int.Parse(getNode.GetAttribute("starlevel")));
                 

@@ -98,8 +98,8 @@ public class PauseMenu : MonoBehaviour {
 		}else { 
 			transform.localScale = new Vector3(1,1,1);
 		}
-		// Escape closes the menu and restores the saved state.
-		if (Input.GetKeyDown (KeyCode.Escape)) {
+		// Escape closes an open menu and restores the saved state.
+		if (Input.GetKeyDown (KeyCode.Escape) && pauseMenu.transform.localScale.x != 0) {
 			iTween.ScaleTo (pauseMenu, iTween.Hash ("time", 0.5, "x", 0, "y", 0, "z", 0, "easeType", iTween.EaseType.easeInBack));
 			main.gameState = saveState;
 		}

@@ -54,6 +54,10 @@ public class UnlockLevelWindow : MonoBehaviour {
     void OnNo(tk2dButton evt)
     {
         Destroy(this.gameObject);
+        if (GameObject.Find("UICamera") != null)
+        {
+            GameObject.Find("Main").GetComponent<Main>().gameState = "start";
+        }
         if (Application.loadedLevelName == "HandBook")
         {
             Camera.main.gameObject.GetComponent<HandBookCtrl>().islock = false;

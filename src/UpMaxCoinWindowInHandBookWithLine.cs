@@ -32,6 +32,10 @@ public class UpMaxCoinWindowInHandBookWithLine : MonoBehaviour {
     {
         if (line == null)
         {
+            if (Application.loadedLevelName == "HandBook")
+            {
+                Camera.main.gameObject.GetComponent<HandBookCtrl>().islock = false;
+            }
             Destroy(this.gameObject);
             return;
         }

@@ -32,6 +32,7 @@ public class ZallalinItemShowCtrl : MonoBehaviour {
 		//is show
 		if (Random.Range (0f, 1f) > showChangce) {
 			
+			show = false;
 			transform.localScale = Vector3.zero;
 			
 			return;

@@ -165,14 +165,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Reads a file at once; "jar:file://A!/B" is file B inside folder A.</summary>
+    /// <summary>Reads a file at once; "jar:file://A!/B" is file B inside folder A. A missing file sets error.</summary>
     public class WWW : YieldInstruction
     {
         public byte[] bytes;
+        public string error;
         public WWW(string url)
         {
             string path = url.Replace("jar:file://", "").Replace("file://", "").Replace("!/", "/");
-            bytes = File.ReadAllBytes(path);
+            if (File.Exists(path)) bytes = File.ReadAllBytes(path); else error = "Couldn't open file " + path;
         }
     }
 

@@ -129,6 +129,7 @@ public class JobTests : GameTest
         Assert.Equal(Vector3.one, Obj("tnew").transform.localScale);
         Assert.Equal(12, Get<Main>().clipDollData.Count);
         Assert.DoesNotContain("", Layout().Select(p => p.Split('@')[1]));
+        Assert.Equal(12, Enumerable.Range(1, 53).Count(i => Obj("" + i).transform.localScale.x == 0)); // the prize's point is free again
         CloseCard();
         Assert.Equal(0, Get<Main>().step);
         Assert.Equal("start", Get<Main>().gameState);
@@ -229,8 +230,10 @@ public class JobTests : GameTest
     public void Job15_TheAlbumSellsDuplicatesPagesDragsAndGoesBack()
     {
         Doll("Level1", "1").SetAttribute("count", "3");
+        Doll("Level1", "5").ParentNode.AppendChild(Doll("Level1", "5")); // the special doll listed last
         Coins = 10;
         Do("press b_colloct", "wait 0.3", "press 1");
+        Assert.Equal("9", Obj("page").transform.GetChild(0).GetComponent<CollctPage>().sellButton[7].name);
         Assert.Equal("2", Doll("Level1", "1").GetAttribute("count"));
         Assert.Equal(12, Coins);
         Assert.Contains("Level1counttext1 \"x2\"", Do("show"));

@@ -205,8 +205,9 @@ public class CabinetRules : GameTest
     {
         Enter("Level1");
         Coins = 0;
-        Do("press startButton");
+        Do("press startButton", "key Escape", "wait 0.1");
         Assert.Equal("pause", Get<Main>().gameState);
+        Assert.Equal("Level1", Scene);
         Do("press no");
         Assert.Equal("start", Get<Main>().gameState);
         Assert.False(Exists("AddCoinWindow(Clone)"));
@@ -510,5 +511,15 @@ public class RatePromptRules : GameTest
         Assert.Contains(log, l => l.StartsWith("OpenURL market://"));
         Enter("StartScene");
         Assert.Equal(Vector3.zero, Obj("RatePrompt").transform.localScale);
+    }
+
+    [Fact]
+    public void APromptLeftOutByItsChanceStaysHidden()
+    {
+        ZallalinItemShowCtrl rate = Obj("RatePrompt").GetComponent<ZallalinItemShowCtrl>();
+        rate.showChangce = 0;
+        rate = ((GameObject)UnityEngine.Object.Instantiate(rate.gameObject)).GetComponent<ZallalinItemShowCtrl>();
+        rate.ShowUpdate();
+        Assert.Equal(Vector3.zero, rate.transform.localScale);
     }
 }
