@@ -30,20 +30,16 @@ public class UpMaxCoinWindowInHandBookWithLine : MonoBehaviour {
     }
     void OnNo(tk2dButton evt)
     {
-        if (line == null)
-        {
-            if (Application.loadedLevelName == "HandBook")
-            {
-                Camera.main.gameObject.GetComponent<HandBookCtrl>().islock = false;
-            }
-            Destroy(this.gameObject);
-            return;
-        }
-        line.AddCoin();
         if (Application.loadedLevelName == "HandBook")
         {
             Camera.main.gameObject.GetComponent<HandBookCtrl>().islock = false;
         }
+        if (line == null)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
+        line.AddCoin();
 
         Destroy(this.gameObject);
     }
