@@ -3,11 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test for each job of the plan, played as a player does.</summary>
-public class JobTests : GameTest
+/// <summary>One short test for each part of the game, played as a player does.</summary>
+public class PlayTests : GameTest
 {
     [Fact]
-    public void Job01_TheDateCheckStopsTheGameOnItsScreenToday()
+    public void TheDateCheckStopsTheGameOnItsScreenToday()
     {
         Game.Start(null, save);
         Do("wait 2");
@@ -16,7 +16,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_GameDataCopiesLoadsAndKeepsTheDataInPlayerPrefs()
+    public void GameDataCopiesLoadsAndKeepsTheDataInPlayerPrefs()
     {
         Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/userData.xml"));
         Assert.Equal(GameData.mainXml.InnerXml, PlayerPrefs.GetString("xml"));
@@ -31,7 +31,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_SceneChangesPassThroughTheLoadingSceneAndItsCover()
+    public void SceneChangesPassThroughTheLoadingSceneAndItsCover()
     {
         Do("press b_start");
         Assert.Equal("loading", Scene);
@@ -43,7 +43,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_StartMenuOptionsSaveTheTogglesAndTheButtonsLeadOn()
+    public void StartMenuOptionsSaveTheTogglesAndTheButtonsLeadOn()
     {
         Do("press b_option", "wait 1.1");
         Assert.Equal(1, Obj("optionMenu").transform.localScale.x);
@@ -61,7 +61,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_DailyBonusGrantsTodaysCoinsAfterASecondAndCloses()
+    public void DailyBonusGrantsTodaysCoinsAfterASecondAndCloses()
     {
         Coins = 10;
         Do("wait 1");
@@ -77,7 +77,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_LevelSelectPagesByArrowsAndSwipeAndPlays()
+    public void LevelSelectPagesByArrowsAndSwipeAndPlays()
     {
         Do("press b_start", "wait 0.2", "press right", "wait 1.1");
         ScenceSelectCtrl select = Get<ScenceSelectCtrl>();
@@ -90,7 +90,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_ALevelIsPaidForOnceTheLevelBeforeHasItsSpecialDoll()
+    public void ALevelIsPaidForOnceTheLevelBeforeHasItsSpecialDoll()
     {
         Doll("Level1", "5").SetAttribute("count", "1");
         Coins = 15;
@@ -102,7 +102,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_TheCabinetLayoutIsSavedRestoredAndRerolledForThreeCoins()
+    public void TheCabinetLayoutIsSavedRestoredAndRerolledForThreeCoins()
     {
         Enter("Level1");
         var first = Layout();
@@ -120,7 +120,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_AClawRoundAwardsThePrizeThatFellInTheChute()
+    public void AClawRoundAwardsThePrizeThatFellInTheChute()
     {
         Enter("Level1");
         string prize = Grab();
@@ -141,7 +141,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_DraggingTheCabinetTurnsItAndRemapsTheDpad()
+    public void DraggingTheCabinetTurnsItAndRemapsTheDpad()
     {
         Enter("Level1");
         Do("mouse down 300 600", "mouse move 50 600");
@@ -153,7 +153,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_ThePauseMenuStopsTheGameAndLeadsOn()
+    public void ThePauseMenuStopsTheGameAndLeadsOn()
     {
         Enter("Level1");
         Main main = Get<Main>();
@@ -173,7 +173,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_TheCounterCatchesUpOverdueCoins()
+    public void TheCounterCatchesUpOverdueCoins()
     {
         Coins = 5;
         DateTime now = DateTime.Now;
@@ -189,7 +189,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_TheStoreSwitchesTabsLeavesBillingUnpaidAndSellsUpgrades()
+    public void TheStoreSwitchesTabsLeavesBillingUnpaidAndSellsUpgrades()
     {
         Do("press b_store", "wait 0.2", "press tokenButton");
         StoreCtrl store = Get<StoreCtrl>();
@@ -208,7 +208,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_TheHandbookShowsADollBigTurnsItAndSellsADuplicate()
+    public void TheHandbookShowsADollBigTurnsItAndSellsADuplicate()
     {
         Doll("Level1", "1").SetAttribute("count", "2");
         Coins = 10;
@@ -227,7 +227,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_TheAlbumSellsDuplicatesPagesDragsAndGoesBack()
+    public void TheAlbumSellsDuplicatesPagesDragsAndGoesBack()
     {
         Doll("Level1", "1").SetAttribute("count", "3");
         Doll("Level1", "5").ParentNode.AppendChild(Doll("Level1", "5")); // the special doll listed last
@@ -247,7 +247,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_TheSpecialOfferShowsOnceInFifteenVisitsAndBillsUnpaid()
+    public void TheSpecialOfferShowsOnceInFifteenVisitsAndBillsUnpaid()
     {
         Assert.Equal(Vector3.zero, Obj("SpecialOffer").transform.localScale);
         PlayerPrefs.SetInt("specialoffertimes", 15);
@@ -263,7 +263,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_RemoveAdsAndTheShopButtonLeadToTheStore()
+    public void RemoveAdsAndTheShopButtonLeadToTheStore()
     {
         Do("press RemoveAd", "wait 0.2");
         Assert.Equal("Store", Scene);
@@ -276,7 +276,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_TheRatePromptShowsAtItsCountAndStopsAfterNo()
+    public void TheRatePromptShowsAtItsCountAndStopsAfterNo()
     {
         Enter("StartScene");
         Assert.Equal(Vector3.zero, Obj("RatePrompt").transform.localScale);
@@ -291,7 +291,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_ShareInterstitialBannerAndRateRecordGoThroughTheirStandIns()
+    public void ShareInterstitialBannerAndRateRecordGoThroughTheirStandIns()
     {
         Assert.Contains("interstitial shown", log);
         Do("wait 1.1", "call Share OnF", "call Share OnT");
@@ -307,7 +307,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_TheScenePiecesFollowSpinFlashAndReact()
+    public void TheScenePiecesFollowSpinFlashAndReact()
     {
         Do("wait 2.1", "press closeButton");
         Assert.True(Obj("closeButton").GetComponent<AudioSource>().isPlaying);
