@@ -66,7 +66,7 @@ public class CollectCtrl : MonoBehaviour {
 			point.transform.localScale=new Vector3(0,0,0);
 			current=nowLevel;
 			iTween.MoveTo(page,iTween.Hash("time",0,"name","movepage","x",-((GameObject)pages[current]).transform.localPosition.x));
-			unlockall();
+			ClearCurrent();
 			((GameObject)pages[current]).GetComponent<CollctPage> ().isCurrent = true;
 		}
 	}
@@ -92,7 +92,7 @@ public class CollectCtrl : MonoBehaviour {
 	void OnLeft(tk2dButton evt)
 	{
 		if (current > 0) {
-			unlockall();
+			ClearCurrent();
 			current--;
 			iTween.MoveTo (page, iTween.Hash ("time", 1, "name", "movepage", "x", -((GameObject)pages[current]).transform.localPosition.x));
 			ActivePoint();
@@ -102,7 +102,7 @@ public class CollectCtrl : MonoBehaviour {
 
 	void OnRight(tk2dButton evt)
 	{
-		unlockall ();
+		ClearCurrent ();
 		if (current < pages.Count-1) {
 			current++;
 			iTween.MoveTo(page,iTween.Hash("time",1,"name","movepage","x",-((GameObject)pages[current]).transform.localPosition.x));
@@ -130,21 +130,21 @@ public class CollectCtrl : MonoBehaviour {
 	/// <summary>
 	/// Makes the page nearest world x 0 current and tweens the strip so that page sits at 0.
 	/// </summary>
-	private void ActiveNeastPage()
+	private void ActiveNearestPage()
 	{
 		GameObject coll=null;
 		int i = 0;
 		foreach (GameObject obj in pages) {
 			if (i == 0) {
 				coll = obj;
-				unlockall ();
+				ClearCurrent ();
 				current=0;
 				((GameObject)pages [current]).GetComponent<CollctPage> ().isCurrent = true;
 				ActivePoint();
 			} else {
 				if (Mathf.Abs (coll.transform.position.x) > Mathf.Abs (obj.transform.position.x)) {
 					coll = obj;
-					unlockall ();
+					ClearCurrent ();
 					current=i;
 					((GameObject)pages [current]).GetComponent<CollctPage> ().isCurrent = true;
 					ActivePoint();
@@ -193,7 +193,7 @@ public class CollectCtrl : MonoBehaviour {
 		if(Input.GetMouseButtonUp(0)){
 			isTouch=false;
 			delayTime=0.2f;
-			ActiveNeastPage();
+			ActiveNearestPage();
 		}
 		
 		Debug.Log (current);
@@ -202,7 +202,7 @@ public class CollectCtrl : MonoBehaviour {
 	/// <summary>
 	/// Clears isCurrent on every page. Callers then set it on exactly one.
 	/// </summary>
-	void unlockall()
+	void ClearCurrent()
 	{
 		foreach (GameObject gobj in pages) {
 			gobj.GetComponent<CollctPage> ().isCurrent = false;

@@ -5,7 +5,7 @@ using System.Xml;
 
 public class HandBookCtrl : MonoBehaviour {
 
-	public static bool iscCanMove = false;
+	public static bool canMove = false;
 	private bool isMoving = false;
 	private float delayTime = 0;
 	public ArrayList pages = new ArrayList();
@@ -25,7 +25,7 @@ public class HandBookCtrl : MonoBehaviour {
 		DoadingCaver.ShowLoadingCaver(new Vector3(0,1,-8.827469f));
 		yield return new WaitForSeconds(0.1f);
 		int i = 0;
-		string beforeNmae = "";
+		string beforeName = "";
 		foreach (XmlElement level in GameData.mainXml.SelectSingleNode("Main").SelectSingleNode("mm").ChildNodes) {
 			GameObject mlevelpage = (GameObject)Object.Instantiate((GameObject)Resources.Load("Thing/handbookpage"));
 			mlevelpage.transform.parent = GameObject.Find("pages").transform;
@@ -41,14 +41,14 @@ public class HandBookCtrl : MonoBehaviour {
 			if (level.GetAttribute("isunlock") == "false")
 			{
 				mlevelpage.GetComponent<HandBookPage>().SetLock(level.GetAttribute("coin"));
-				mlevelpage.GetComponent<HandBookPage>().beforeName = beforeNmae;
+				mlevelpage.GetComponent<HandBookPage>().beforeName = beforeName;
 			}else{
 				mlevelpage.GetComponent<HandBookPage>().lockview.gameObject.transform.localScale = new Vector3(0,0,0);
 			}
-			beforeNmae = level.GetAttribute("name");
+			beforeName = level.GetAttribute("name");
 
 		}
-		UnActivieAllPage ();
+		DeactivateAllPages ();
 		((GameObject)pages[nowLevel]).GetComponent<HandBookPage>().isActive = true;
 		currentpage = (GameObject)pages[nowLevel];
 		if (GameData.isMusicOn)bgm.Play();
@@ -56,7 +56,7 @@ public class HandBookCtrl : MonoBehaviour {
 		DoadingCaver.DestroyLoadingCaver ();
 		FreshPoint ();
 		GameObject.Find ("pagepoint").transform.position = new Vector3 (-(pages.Count - 1)*0.08f/2, 0.1723809f, -2.478622f);
-		if (!iscCanMove){
+		if (!canMove){
 			GameObject.Find ("pagepoint").transform.localScale = new Vector3(0,0,0);
 			iTween.MoveTo(GameObject.Find("pages"),iTween.Hash("time",0,"name","movepage","x",-((GameObject)pages[nowLevel]).transform.localPosition.x));
 		}
@@ -112,7 +112,7 @@ public class HandBookCtrl : MonoBehaviour {
 			if (page.GetComponent<HandBookPage>().isScaleBig)return;
 		}
 
-		if (iscCanMove)TouchDeal ();
+		if (canMove)TouchDeal ();
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			foreach (GameObject page in pages)
@@ -128,7 +128,7 @@ public class HandBookCtrl : MonoBehaviour {
 		}
 	}
 
-	void UnActivieAllPage()
+	void DeactivateAllPages()
 	{
 		foreach (GameObject page in pages)
 		{
@@ -136,7 +136,7 @@ public class HandBookCtrl : MonoBehaviour {
 		}
 	}
 
-	void ActiveNeastPage()
+	void ActiveNearestPage()
 	{
 		GameObject target = null;
 		int i = 0;
@@ -180,7 +180,7 @@ public class HandBookCtrl : MonoBehaviour {
 			if (Mathf.Abs(distance) > 0.01f)
 			{
 				isMoving = true;
-				UnActivieAllPage();
+				DeactivateAllPages();
 			}
 			if (isMoving)
 			{
@@ -192,7 +192,7 @@ public class HandBookCtrl : MonoBehaviour {
 		{
 			isTouch = false;
 			isMoving = false;
-			ActiveNeastPage();
+			ActiveNearestPage();
 		}
 	}
 }

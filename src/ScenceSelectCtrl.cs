@@ -129,7 +129,7 @@ public class ScenceSelectCtrl : MonoBehaviour {
 		
 		}
 	}
-	void ActiveNeastPage(){
+	void ActiveNearestPage(){
 		GameObject activePage = null;
 		int i=0;
 		foreach(GameObject mpage in pages){
@@ -180,7 +180,7 @@ public class ScenceSelectCtrl : MonoBehaviour {
 		if (Input.GetMouseButtonUp (0)) {
 			isTouch = false;
 			delayTime = 0.2f;
-			ActiveNeastPage();
+			ActiveNearestPage();
 		}
 		
 	}
