@@ -41,7 +41,7 @@ public class CollctPage : MonoBehaviour {
 
 	void OnSell(tk2dButton evt)
 	{
-		// The button's name is the doll id assigned in matchDate.
+		// The button's name is the doll id assigned in matchData.
 		XmlElement oj = GameData.returnDoll (levelName, evt.gameObject.name);
 
 
@@ -63,7 +63,7 @@ public class CollctPage : MonoBehaviour {
 					specialSellButton.gameObject.GetComponent<tk2dSprite> ().color = new Color (0.7f, 0.7f, 0.7f, 1);
 				}
 			}
-			// Other dolls find their count text by the name set in matchDate, so both names must
+			// Other dolls find their count text by the name set in matchData, so both names must
 			// stay in step.
 			if (evt.name == "5") {
 				specialSellButton.gameObject.transform.localScale = new Vector3 (0, 0, 0);
@@ -178,7 +178,7 @@ public class CollctPage : MonoBehaviour {
  	/// Fills slots in XML order. Non-special dolls take slots 0, 1, 2 and so on, so every slot
  	/// array needs at least that many entries.
  	/// </summary>
- 	public void matchDate(XmlElement levelXml)
+ 	public void matchData(XmlElement levelXml)
 	{
 		XmlElement oj = levelXml;
 		int i = 0;

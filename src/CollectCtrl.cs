@@ -34,7 +34,7 @@ public class CollectCtrl : MonoBehaviour {
 			GameObject mlevelpage=(GameObject)GameObject.Instantiate(Resources.Load("Thing/CollectPage"));
 			mlevelpage.transform.parent=page.transform;
 			mlevelpage.transform.localPosition=new Vector3(i*1.199f,0,0);
-			mlevelpage.GetComponent<CollctPage>().matchDate(mlevel);
+			mlevelpage.GetComponent<CollctPage>().matchData(mlevel);
 			pages.Add(mlevelpage);
 			GameObject mpoint=(GameObject)GameObject.Instantiate(Resources.Load("Thing/dian"));
 			mpoint.transform.parent=point.transform;

@@ -11,7 +11,7 @@ public class DoadingCaver : MonoBehaviour
 
     void LoadAD()
     {
-        if (GameData.cha)
+        if (GameData.showLoadingAd)
         {
 
         }
@@ -41,7 +41,7 @@ public class DoadingCaver : MonoBehaviour
 		loading.name = "loading";
 	}
 
-	public static void ShopAlphLoadingCaver(Vector3 vec)
+	public static void ShowAlphaLoadingCaver(Vector3 vec)
 	{
 		GameObject loading = (GameObject)Instantiate (Resources.Load ("Thing/loading"));
 		loading.transform.position = vec;

@@ -12,7 +12,7 @@ public class GameData : MonoBehaviour
 	public static float  maxAngle = 50;
 	public static int cliplevel = 1;
 	public static XmlDocument mainXml;
-	public static bool cha = false; 
+	public static bool showLoadingAd = false; 
     // Use this for initialization
 	IEnumerator Start()
 	{
@@ -22,7 +22,7 @@ public class GameData : MonoBehaviour
 		cliplevel = PlayerPrefs.GetInt("ClipLevel",1);
 		LoadCoin();
 		string filepath="jar:file://" + Application.dataPath + "!/assets/userData.xml";
-		yield return StartCoroutine(loadJson(filepath));     
+		yield return StartCoroutine(loadXml(filepath));     
 		if (System.IO.File.Exists(Application.persistentDataPath + "/userData.xml"))
 		{
 			mainXml = new XmlDocument ();
@@ -134,7 +134,7 @@ public class GameData : MonoBehaviour
 		return null;
 	}
 
-	IEnumerator loadJson(string filepath){
+	IEnumerator loadXml(string filepath){
 		WWW www = new WWW(filepath);
 		yield return www;
 		byte[] datas = www.bytes;

@@ -47,7 +47,7 @@ public class LevelPage : MonoBehaviour {
         if (leveldata.GetAttribute("isunlock")=="true")
         {
             Main.nowLevel = parent.current;
-            GameData.cha = true;
+            GameData.showLoadingAd = true;
             DoadingCaver.LoadLevel(leveldata.GetAttribute("name"));
             
         }

@@ -95,7 +95,7 @@ public class Main : MonoBehaviour {
         if(PlayerPrefs.GetString(Application.loadedLevelName,"no")=="ok"){
             LoadClipData();
         }else{
-            DoadingCaver.ShopAlphLoadingCaver(new Vector3(-83.5825f,9.765f,-25.35552f));
+            DoadingCaver.ShowAlphaLoadingCaver(new Vector3(-83.5825f,9.765f,-25.35552f));
             StartCoroutine(Refresh());
         }
 
@@ -145,7 +145,7 @@ public class Main : MonoBehaviour {
         // deducted and saved in the same frame.
         if (GameData.coinCount >= 3)
         {
-            DoadingCaver.ShopAlphLoadingCaver(new Vector3(-83.5825f, 9.765f, -25.35552f));
+            DoadingCaver.ShowAlphaLoadingCaver(new Vector3(-83.5825f, 9.765f, -25.35552f));
             StartCoroutine(Refresh());
             GameData.coinCount -= 3;
 

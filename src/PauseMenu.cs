@@ -43,15 +43,15 @@ public class PauseMenu : MonoBehaviour {
     void OnCollect(tk2dButton evt){
         HandBookCtrl.nowLevel = Main.nowLevel;
         GameData.before = Application.loadedLevelName;
-        GameData.cha = true;
+        GameData.showLoadingAd = true;
         DoadingCaver.LoadLevel("HandBook");
     }
     void OnStore(tk2dButton evt) {
-        GameData.cha = true;
+        GameData.showLoadingAd = true;
         DoadingCaver.LoadLevel("SceneSelect");
     }
     void OnBackStart(tk2dButton evt) {
-        GameData.cha = true;
+        GameData.showLoadingAd = true;
         DoadingCaver.LoadLevel("StartScene");
     }
 

@@ -68,7 +68,7 @@ public class ScenceSelectCtrl : MonoBehaviour {
 		iTween.MoveTo(page,iTween.Hash("time",0,"name","movepage","x",-((GameObject)pages[current]).transform.localPosition.x));
 		ActivePoint();
 		playButton.ButtonPressedEvent += OnPlay;
-		backbutton.ButtonPressedEvent += OnDown;
+		backbutton.ButtonPressedEvent += OnBack;
 		right.ButtonPressedEvent+=OnRight;
 		left.ButtonPressedEvent+=OnLeft;
 		
@@ -96,7 +96,7 @@ public class ScenceSelectCtrl : MonoBehaviour {
 			ActivePoint();
 		}
 	}
-	void OnDown(tk2dButton evt){
+	void OnBack(tk2dButton evt){
 		DoadingCaver.LoadLevel("StartScene");
 	}
 	void OnLevel(tk2dButton evt){

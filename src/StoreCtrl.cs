@@ -38,9 +38,9 @@ public class StoreCtrl : ZallalinComponent
         if(thing[3]!=null)
             thing[3].ButtonPressedEvent += OnAddCoin;
         thing[2].ButtonPressedEvent += OnUpClip;
-        buycoins[0].ButtonPressedEvent += OnAdd10;
-        buycoins[1].ButtonPressedEvent += OnAdd20;
-        buycoins[2].ButtonPressedEvent += OnAdd60;
+        buycoins[0].ButtonPressedEvent += OnAdd15;
+        buycoins[1].ButtonPressedEvent += OnAdd30;
+        buycoins[2].ButtonPressedEvent += OnAdd50;
     }
 
     public override void BuySucceeded()
@@ -52,19 +52,19 @@ public class StoreCtrl : ZallalinComponent
         SoundEffect.PlaySound("s_coin",1,1);
     }
 
-    void OnAdd10(tk2dButton evt)
+    void OnAdd15(tk2dButton evt)
     {
         nowpack = 15;
         ZallalinSDK.Instance().BillItem(this, "dcpack1");
     }
 
-    void OnAdd20(tk2dButton evt)
+    void OnAdd30(tk2dButton evt)
     {
         nowpack = 30;
         ZallalinSDK.Instance().BillItem(this, "dcpack2");
     }
 
-    void OnAdd60(tk2dButton evt)
+    void OnAdd50(tk2dButton evt)
     {
         nowpack = 50;
         ZallalinSDK.Instance().BillItem(this, "dcpack3");
