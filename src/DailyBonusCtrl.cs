@@ -12,7 +12,7 @@ public class DailyBonusCtrl : MonoBehaviour {
 	}
 
 	void ShowWindow(){
-		FreashData ();
+		FreshData ();
 		this.transform.localScale = Vector3.one;
 	}
 
@@ -22,7 +22,7 @@ public class DailyBonusCtrl : MonoBehaviour {
 		GameObject.Destroy(gameObject.transform.parent.gameObject);
 	}
 
-	void FreashData(){
+	void FreshData(){
 
 		// DailyBouns holds the last claimed day index, -1 before any claim; NowDay holds the
 		// day-of-year of that claim.

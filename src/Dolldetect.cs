@@ -82,14 +82,14 @@ public class Dolldetect : MonoBehaviour {
 		{
 			Debug.Log("error no target");
 		}
-		GameObject candiate = (GameObject)colliderList[0];
+		GameObject candidate = (GameObject)colliderList[0];
 		foreach(GameObject gObj in colliderList)
 		{
-			if (gObj.transform.position.y > candiate.transform.position.y)
+			if (gObj.transform.position.y > candidate.transform.position.y)
 			{
-				candiate = gObj;
+				candidate = gObj;
 			}
 		}
-		return candiate;
+		return candidate;
 	}
 }

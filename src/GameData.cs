@@ -83,7 +83,7 @@ public class GameData : MonoBehaviour
 		return null;
 	}
 
-	public static void DedectSpecialDoll(string level)
+	public static void DetectSpecialDoll(string level)
 	{
 		int cc = 0;
 		if (returnLevel(level) != null)

@@ -550,7 +550,7 @@ public class Main : MonoBehaviour {
                 while (clipDollData.Count < 12) ReturnDoll();
                 SaveClipData();
                 GameData.SaveData();
-                GameData.DedectSpecialDoll(Application.loadedLevelName);
+                GameData.DetectSpecialDoll(Application.loadedLevelName);
             }
             // The round only ends once no card is showing and no award is pending this frame.
             if (!showDoll.isShowing) {
@@ -602,12 +602,12 @@ public class Main : MonoBehaviour {
 	/// Makes prizes kinematic while the cabinet is dragged, so turning it does not throw them
 	/// around.
 	/// </summary>
-	void FreezeDolls(bool isfreez){
+	void FreezeDolls(bool isFreeze){
 		GameObject[] clips = GameObject.FindGameObjectsWithTag ("Doll");
 		int n=0;
 		for (n = 0; n < clips.Length; n++) {
 			if(clips[n].GetComponent<Rigidbody> () ){
-				if(isfreez == true){
+				if(isFreeze == true){
 					clips[n].GetComponent<Rigidbody> ().isKinematic = true;
 				}else{
 					clips[n].GetComponent<Rigidbody> ().isKinematic = false;
@@ -618,7 +618,7 @@ public class Main : MonoBehaviour {
     float currentAngle=0f;
     float saveAngle=0f;
     public float currentMousePositionHeight;
-    Vector2 rotaionMouseLimit=new Vector2(9.3f,15);
+    Vector2 rotationMouseLimit=new Vector2(9.3f,15);
     void RotateDeal()
     {
 		Camera c =GameObject.Find ("UICamera").GetComponent<Camera> ();
@@ -626,7 +626,7 @@ public class Main : MonoBehaviour {
             currentMousePositionHeight = c.ScreenToWorldPoint(Input.mousePosition).y;
             // A drag only starts when the press lands in the world-height band 9.3 to 15 of the UI
             // camera.
-            if (currentMousePositionHeight > rotaionMouseLimit.x && currentMousePositionHeight < rotaionMouseLimit.y)
+            if (currentMousePositionHeight > rotationMouseLimit.x && currentMousePositionHeight < rotationMouseLimit.y)
             {
                 isRotate = true;
                 savePoint = c.ScreenToWorldPoint(Input.mousePosition);

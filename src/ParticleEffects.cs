@@ -15,7 +15,7 @@ public class ParticleEffects : MonoBehaviour {
 	void Update () {
         // Sparkles show only once the claw has closed (step > 2) and a prize is within 2 units of
         // this object's height. A start size of 0 hides them.
-        if (returnnHasDoll() && main.step > 2)
+        if (returnHasDoll() && main.step > 2)
         {
             psystem.startSize = 2.5f;
         }
@@ -30,7 +30,7 @@ public class ParticleEffects : MonoBehaviour {
         
 
 	}
-    bool returnnHasDoll()
+    bool returnHasDoll()
     {
         GameObject[] clips = GameObject.FindGameObjectsWithTag("Doll");
         for (int i = 0; i < clips.Length; i++)

@@ -12,7 +12,7 @@ public class ShowDollCtrl : MonoBehaviour
     public bool isShowing;
     public bool isHiding;
     private float time;
-    private float edtime;
+    private float hideTime;
 
     void Start()
     {
@@ -37,7 +37,7 @@ public class ShowDollCtrl : MonoBehaviour
         doll.GetComponent<Renderer>().material.color = new Color(1, 1, 1, 1); 
         doll.transform.localScale = mscale;
         time = 0;
-        edtime = 0.5f;
+        hideTime = 0.5f;
         if (isnew)
         {
             iTween.ScaleTo(tnew, new Vector3(1, 1, 1), 0.1f);
@@ -80,8 +80,8 @@ public class ShowDollCtrl : MonoBehaviour
         time -= Time.deltaTime;
         if (isHiding)
         {
-            edtime -= Time.deltaTime;
-            if (edtime <= 0)
+            hideTime -= Time.deltaTime;
+            if (hideTime <= 0)
             {
                 Destroy(doll);
                 isShowing = false;
