@@ -167,21 +167,21 @@ public class CoinCountCtrl : MonoBehaviour {
 			// Bar width is t over maxtime, scaled. Only maxtime 180, 135 and 90 update it, e.g. t
 			// = 90 of 180 gives width 60.
 			if (maxtime == 180) {
-				point = new Vector2 ((float)(t / 180) * 120, 23);
+				point = new Vector2 ((t / maxtime) * 120, 23);
 				if (point.x > 120)
 					point = new Vector2 (120, 23);
 				timebar.dimensions = point;
 			}
 
 			if (maxtime == 135) {
-				point = new Vector2 ((float)(t / 135) * 82, 23);
+				point = new Vector2 ((t / maxtime) * 82, 23);
 				if (point.x > 82)
 					point = new Vector2 (82, 23);
 				timebar.dimensions = point;
 			}
 
 			if (maxtime == 90) {
-				point = new Vector2 ((float)(t / 90) * 38, 23);
+				point = new Vector2 ((t / maxtime) * 38, 23);
 				if (point.x > 38)
 					point = new Vector2 (38, 23);
 				timebar.dimensions = point;

@@ -42,22 +42,22 @@ public class CollctPage : MonoBehaviour {
 	void OnSell(tk2dButton evt)
 	{
 		// The button's name is the doll id assigned in matchData.
-		XmlElement oj = GameData.returnDoll (levelName, evt.gameObject.name);
+		XmlElement node = GameData.returnDoll (levelName, evt.gameObject.name);
 
 
 		// One copy is always kept. Selling needs a count above 1, otherwise a cue window opens.
-		if (int.Parse (oj.GetAttribute ("count")) > 1) {
+		if (int.Parse (node.GetAttribute ("count")) > 1) {
 			// If the price would push coins past maxCoin, nothing is sold here. The popup takes
 			// over with this page and button.
-			if(GameData.coinCount+int.Parse(oj.GetAttribute("price"))>CoinCountCtrl.maxCoin){
+			if(GameData.coinCount+int.Parse(node.GetAttribute("price"))>CoinCountCtrl.maxCoin){
 				GameObject upWindow=    (GameObject)Instantiate( Resources.Load("Thing/UpMaxCoinWindowInCollect"), new Vector3(0, 1, -8.810066f), Quaternion.Euler(0, 0, 0));
-				upWindow.GetComponent<UpMaxCoinWindowInCollect>().Init(this.gameObject.GetComponent<CollctPage>(),evt);
+				upWindow.GetComponent<UpMaxCoinWindowInCollect>().Init(this,evt);
 				return;
 			}
 
-			oj.SetAttribute ("count", "" + (int.Parse (oj.GetAttribute ("count")) - 1));
+			node.SetAttribute ("count", "" + (int.Parse (node.GetAttribute ("count")) - 1));
 			// The button is greyed once only one copy remains.
-			if (int.Parse (oj.GetAttribute ("count")) <= 1) {
+			if (int.Parse (node.GetAttribute ("count")) <= 1) {
 				evt.gameObject.GetComponent<tk2dSprite> ().color = new Color (0.7f, 0.7f, 0.7f, 1);
 				if (evt.name == "5") {
 					specialSellButton.gameObject.GetComponent<tk2dSprite> ().color = new Color (0.7f, 0.7f, 0.7f, 1);
@@ -67,19 +67,19 @@ public class CollctPage : MonoBehaviour {
 			// stay in step.
 			if (evt.name == "5") {
 				specialSellButton.gameObject.transform.localScale = new Vector3 (0, 0, 0);
-				specialCountText.Text = "x" + oj.GetAttribute ("count");
+				specialCountText.Text = "x" + node.GetAttribute ("count");
 			} else {
-				GameObject.Find (levelName + "counttext" + evt.name).GetComponent<EasyFontTextMesh> ().Text = "x" + oj.GetAttribute ("count");
+				GameObject.Find (levelName + "counttext" + evt.name).GetComponent<EasyFontTextMesh> ().Text = "x" + node.GetAttribute ("count");
 			}
 
 			// Coin total and doll data are both saved after each sale.
-			GameData.coinCount += int.Parse (oj.GetAttribute ("price"));
+			GameData.coinCount += int.Parse (node.GetAttribute ("price"));
 			GameData.SaveCoin ();
 			GameData.SaveData ();
 			SoundEffect.PlaySound ("s_coin", 1f);
 		} else {
-			GameObject oj1=(GameObject)Instantiate(Resources.Load("Thing/CueWindow"),new Vector3(0,1,-8.810066f),Quaternion.Euler(0,0,0));
-			oj1.GetComponent<CueWindow>().SetText(1);
+			GameObject window=(GameObject)Instantiate(Resources.Load("Thing/CueWindow"),new Vector3(0,1,-8.810066f),Quaternion.Euler(0,0,0));
+			window.GetComponent<CueWindow>().SetText(1);
 		}
 	}
 
@@ -88,10 +88,10 @@ public class CollctPage : MonoBehaviour {
 	/// </summary>
 	public void SellByName(tk2dButton evt)
 	{
-		XmlElement oj = GameData.returnDoll (levelName, evt.gameObject.name);
-		if (int.Parse (oj.GetAttribute ("count")) > 1) {
-			oj.SetAttribute ("count", "" + (int.Parse (oj.GetAttribute ("count")) - 1));
-			if (int.Parse (oj.GetAttribute ("count")) <= 1) {
+		XmlElement node = GameData.returnDoll (levelName, evt.gameObject.name);
+		if (int.Parse (node.GetAttribute ("count")) > 1) {
+			node.SetAttribute ("count", "" + (int.Parse (node.GetAttribute ("count")) - 1));
+			if (int.Parse (node.GetAttribute ("count")) <= 1) {
 				evt.gameObject.GetComponent<tk2dSprite> ().color = new Color (0.7f, 0.7f, 0.7f, 1);
 				if (evt.name == "5") {
 					specialSellButton.gameObject.GetComponent<tk2dSprite> ().color = new Color (0.7f, 0.7f, 0.7f, 1);
@@ -99,12 +99,12 @@ public class CollctPage : MonoBehaviour {
 			}
 			if (evt.name == "5") {
 				specialSellButton.gameObject.transform.localScale = new Vector3 (0, 0, 0);
-				specialCountText.Text = "x" + oj.GetAttribute ("count");
+				specialCountText.Text = "x" + node.GetAttribute ("count");
 			} else {
-				GameObject.Find (levelName + "counttext" + evt.name).GetComponent<EasyFontTextMesh> ().Text = "x" + oj.GetAttribute ("count");
+				GameObject.Find (levelName + "counttext" + evt.name).GetComponent<EasyFontTextMesh> ().Text = "x" + node.GetAttribute ("count");
 			}
 
-			GameData.coinCount += int.Parse (oj.GetAttribute ("price"));
+			GameData.coinCount += int.Parse (node.GetAttribute ("price"));
 			GameData.SaveCoin ();
 			GameData.SaveData ();
 			SoundEffect.PlaySound ("s_coin",1f);
@@ -180,10 +180,9 @@ public class CollctPage : MonoBehaviour {
  	/// </summary>
  	public void matchData(XmlElement levelXml)
 	{
-		XmlElement oj = levelXml;
 		int i = 0;
 		levelName = levelXml.GetAttribute ("name");
-		foreach (XmlElement mDolls in oj.SelectSingleNode("Dolls").ChildNodes) {
+		foreach (XmlElement mDolls in levelXml.SelectSingleNode("Dolls").ChildNodes) {
 		
 			GameObject obj = (GameObject)Resources.Load ("ShowDoll/" + mDolls.GetAttribute ("name"));
 			Vector3 po = obj.transform.position;

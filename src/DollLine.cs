@@ -25,8 +25,8 @@ public class DollLine : MonoBehaviour {
 				if (GameData.coinCount + coin > CoinCountCtrl.maxCoin)
 				{
 					islock = true;
-					GameObject clip1 = (GameObject)Instantiate (Resources.Load("Thing/UpMaxCoinWindowInHandBookWithLine"), new Vector3 (0, 1f, -9.640555f), Quaternion.Euler(new Vector3 (0, 0, 0)));
-					clip1.GetComponent<UpMaxCoinWindowInHandBookWithLine>().Init(this.gameObject.GetComponent<DollLine>());
+					GameObject window = (GameObject)Instantiate (Resources.Load("Thing/UpMaxCoinWindowInHandBookWithLine"), new Vector3 (0, 1f, -9.640555f), Quaternion.Euler(new Vector3 (0, 0, 0)));
+					window.GetComponent<UpMaxCoinWindowInHandBookWithLine>().Init(this);
 					return;
 				}
 				changeType = 3;

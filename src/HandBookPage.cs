@@ -42,7 +42,7 @@ public partial class HandBookPage : MonoBehaviour {
         if (GameData.coinCount + int.Parse(node.GetAttribute("price")) >CoinCountCtrl.maxCoin)
         { 
             GameObject window = (GameObject)Instantiate(Resources.Load("Thing/UpMaxCoinWindowInHandBook"),new Vector3(0,1,-9.640555f),Quaternion.Euler(0,0,0));
-            window.GetComponent<UpMaxCoinWindowInHandBook>().Init(this.gameObject.GetComponent<HandBookPage>());
+            window.GetComponent<UpMaxCoinWindowInHandBook>().Init(this);
             return;
         }
 
@@ -279,7 +279,6 @@ public partial class HandBookPage : MonoBehaviour {
         {
             GameObject clone = (GameObject)Resources.Load("ShowDoll/" + node.GetAttribute("name"));
 
-            Vector3 position = clone.transform.position;
             Vector3 scale = clone.transform.localScale;
             GameObject go = (GameObject)GameObject.Instantiate(clone);
             go.GetComponent<Renderer>().material.color=new Color(1,1,1,1);

@@ -153,7 +153,7 @@ public class Main : MonoBehaviour {
             GameData.SaveCoin();
         }
         else { 
-            GameObject ad = (GameObject)Instantiate(Resources.Load("Thing/AddCoinWindow"), new Vector3(-83.59154f, 9.758243f, -8.79479f), Quaternion.Euler(0, 0, 0));
+            Instantiate(Resources.Load("Thing/AddCoinWindow"), new Vector3(-83.59154f, 9.758243f, -8.79479f), Quaternion.Euler(0, 0, 0));
         }
 	}
 
@@ -226,11 +226,10 @@ public class Main : MonoBehaviour {
     GameObject ReturnPoint() {
         while (true) {
             Debug.Log("returnPoint");
-            int q = 0;
-            q = UnityEngine.Random.Range(1, 54);
-            if (GameObject.Find("" + q).transform.localScale.x != 0) {
-                GameObject.Find("" + q).transform.localScale = new Vector3(0, 0, 0);
-                return GameObject.Find("" + q);
+            int number = UnityEngine.Random.Range(1, 54);
+            if (GameObject.Find("" + number).transform.localScale.x != 0) {
+                GameObject.Find("" + number).transform.localScale = new Vector3(0, 0, 0);
+                return GameObject.Find("" + number);
             }
         }
     }
@@ -257,9 +256,9 @@ public class Main : MonoBehaviour {
                         }
                         nowDynamicDolls++;
                     }
-                    GameObject a = (GameObject)Instantiate((GameObject)Resources.Load("ClipDoll/" + node.GetAttribute("name")));
-                    a.name = node.GetAttribute("name");
-                    a.transform.parent = GameObject.Find("Doll").transform;
+                    GameObject doll = (GameObject)Instantiate((GameObject)Resources.Load("ClipDoll/" + node.GetAttribute("name")));
+                    doll.name = node.GetAttribute("name");
+                    doll.transform.parent = GameObject.Find("Doll").transform;
 
                     GameObject point = ReturnPoint();
                     // The point from ReturnPoint stays marked as taken even when a special point
@@ -268,17 +267,17 @@ public class Main : MonoBehaviour {
                     {
                         point = SpecialPoint[UnityEngine.Random.Range(0, SpecialPoint.Length)];
                     }
-                    a.transform.localPosition = point.transform.localPosition;
+                    doll.transform.localPosition = point.transform.localPosition;
 
-                    ClipDollData data1 =new ClipDollData();
-                    data1.obj = a;
-                    data1.name=a.name;
-                    data1.levelname = levelname;
+                    ClipDollData data =new ClipDollData();
+                    data.obj = doll;
+                    data.name=doll.name;
+                    data.levelname = levelname;
                     // The point's name is parsed as the stored drop point, so every point,
                     // SpecialPoint entries included, needs an integer name.
-                    data1.dropPoint = int.Parse(point.name);
+                    data.dropPoint = int.Parse(point.name);
 
-                    clipDollData.Add(data1);
+                    clipDollData.Add(data);
                     return;
                 }
                 chance += float.Parse(node.GetAttribute("chance"));
@@ -319,7 +318,7 @@ public class Main : MonoBehaviour {
         }
         if (GameData.coinCount <= 0)
         {
-            GameObject ad = (GameObject)Instantiate(Resources.Load("Thing/AddCoinWindow"), new Vector3(-83.59154f, 9.758243f, -8.79479f), Quaternion.Euler(0, 0, 0));
+            Instantiate(Resources.Load("Thing/AddCoinWindow"), new Vector3(-83.59154f, 9.758243f, -8.79479f), Quaternion.Euler(0, 0, 0));
             return;
         }
         // While coin.start is true a coin is already in flight, so extra presses are not charged.
@@ -525,8 +524,8 @@ public class Main : MonoBehaviour {
             // Awards one collected prize at a time, and only while no prize card is showing.
             if (dropDetect.dolls.Count > 0 && !showDoll.isShowing) {
 
-                ClipDollData name = (ClipDollData)dropDetect.dolls[0];
-                XmlElement getNode=GameData.returnDollByname(name.levelname,name.name);
+                ClipDollData data = (ClipDollData)dropDetect.dolls[0];
+                XmlElement getNode=GameData.returnDollByname(data.levelname,data.name);
                                     
                 getNode.SetAttribute("count",""+(int.Parse(getNode.GetAttribute("count"))+1));
 
@@ -536,11 +535,11 @@ public class Main : MonoBehaviour {
                 if (getNode.GetAttribute("count") == "1") {
                     isNew = true;
                 }
-                dropDetect.dolls.Remove(name);
+                dropDetect.dolls.Remove(data);
                 // The prize has left the cabinet, so its drop point is free again.
-                GameObject.Find("" + name.dropPoint).transform.localScale = new Vector3(1, 1, 1);
+                GameObject.Find("" + data.dropPoint).transform.localScale = new Vector3(1, 1, 1);
 
-                showDoll.ShowDoll(name.name, isNew, int.Parse(getNode.GetAttribute("starlevel")));
+                showDoll.ShowDoll(data.name, isNew, int.Parse(getNode.GetAttribute("starlevel")));
                 
                 
                 // Freeing the dynamic slot before ReturnDoll lets the replacement be dynamic too.

@@ -12,7 +12,7 @@ public class ShowCube : MonoBehaviour
 
     void Update()
     {
-        transform.transform.Translate(new Vector3(dir * 0.0001f * Time.deltaTime, 0, 0));
+        transform.Translate(new Vector3(dir * 0.0001f * Time.deltaTime, 0, 0));
         dir = -dir;
     }
 

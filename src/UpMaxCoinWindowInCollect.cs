@@ -35,10 +35,10 @@ public class UpMaxCoinWindowInCollect : MonoBehaviour {
     }
 
 
-    public void Init(CollctPage page, tk2dButton name)
+    public void Init(CollctPage page, tk2dButton button)
     {
         collectPage = page;
-        currentevt = name;
+        currentevt = button;
     }
     void OnYes(tk2dButton evt)
     {
