@@ -39,6 +39,16 @@ public abstract class GameTest : IDisposable
     protected static XmlElement Doll(string level, string id) { return GameData.returnDoll(level, id); }
     protected static int Coins { get { return GameData.coinCount; } set { GameData.coinCount = value; GameData.SaveCoin(); } }
 
+    /// <summary>The coin counter's saved wait: begun on that day, overdue seconds ago, 180 s long.</summary>
+    protected static void Stamp(DateTime when, int overdue)
+    {
+        PlayerPrefs.SetInt("year", when.Year);
+        PlayerPrefs.SetInt("month", when.Month);
+        PlayerPrefs.SetInt("day", when.Day);
+        PlayerPrefs.SetInt("otime", when.Second + when.Minute * 60 + when.Hour * 3600 - overdue);
+        PlayerPrefs.SetInt("overtime", 180);
+    }
+
     /// <summary>Loads a scene as the engine does, the data already loaded.</summary>
     protected static void Enter(string scene)
     {

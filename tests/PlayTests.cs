@@ -176,12 +176,7 @@ public class PlayTests : GameTest
     public void TheCounterCatchesUpOverdueCoins()
     {
         Coins = 5;
-        DateTime now = DateTime.Now;
-        PlayerPrefs.SetInt("year", now.Year);
-        PlayerPrefs.SetInt("month", now.Month);
-        PlayerPrefs.SetInt("day", now.Day);
-        PlayerPrefs.SetInt("otime", now.Second + now.Minute * 60 + now.Hour * 3600 - 580);
-        PlayerPrefs.SetInt("overtime", 180);
+        Stamp(DateTime.Now, 580);
         Enter("StartScene");
         Assert.Equal(8, Coins);
         Assert.Contains("coin \"8/20\"", Do("show coinCount"));

@@ -7,15 +7,6 @@ using Xunit;
 
 public class CoinCounterRules : GameTest
 {
-    static void Stamp(DateTime when, int overdue)
-    {
-        PlayerPrefs.SetInt("year", when.Year);
-        PlayerPrefs.SetInt("month", when.Month);
-        PlayerPrefs.SetInt("day", when.Day);
-        PlayerPrefs.SetInt("otime", when.Second + when.Minute * 60 + when.Hour * 3600 - overdue);
-        PlayerPrefs.SetInt("overtime", 180);
-    }
-
     [Fact]
     public void ANewDayFillsTheCoinsToTheMaximum()
     {
